@@ -51,6 +51,8 @@ public class zoneControl : MonoBehaviour {
 		{
 			t = keyList[Random.Range(0, keyList.Count)];
 			keyList.Remove(t);
+			
+			Destroy(t.gameObject);
 		}
 		
 		for(int i = hideList.Count ; i > numOfHides ; i--)
