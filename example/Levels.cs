@@ -94,7 +94,7 @@ public static class Levels
 		var cam = Obj("Main Camera", "MainCamera");
 		Obj("bullets", parent: cam.transform).AddComponent<SpriteRenderer>();
 
-		var player = Engine.Prefab(Obj("player", "Player"));
+		var player = Obj("player", "Player");
 		var stats = player.AddComponent<playerStats>();
 		stats.camX_Offset = stats.camZ_Offset = 2;
 		stats.camY_Offset = 15;
@@ -118,6 +118,7 @@ public static class Levels
 		Box(stats.actTrig, 2, true);
 		var pointer = Obj("arrow", parent: player.transform).AddComponent<arrow>();
 		pointer.mR = pointer.gameObject.AddComponent<MeshRenderer>();
+		Engine.Prefab(player);
 
 		var end = Engine.Prefab(Obj("exit", "Finish"));
 		Box(end, 2, true);
@@ -129,7 +130,7 @@ public static class Levels
 		foreach (var z in control.zones)
 			Obj("marker", "zone" + z, Zone(z).x, Zone(z).z, control.transform);
 
-		var mob = Engine.Prefab(Obj("mobster", "mob"));
+		var mob = Obj("mobster", "mob");
 		Box(mob, 1);
 		var guard = mob.AddComponent<mobsterControl>();
 		guard.NMA = mob.AddComponent<NavMeshAgent>();
@@ -139,6 +140,7 @@ public static class Levels
 		guard.mob2 = new RuntimeAnimatorController { name = "mob2" };
 		guard.fieldOfView = 90;
 		Obj("sprite", parent: mob.transform).AddComponent<Animator>();
+		Engine.Prefab(mob);
 
 		// One more of each than the largest count that a difficulty asks for.
 		var zone = Obj("zoneControl").AddComponent<zoneControl>();

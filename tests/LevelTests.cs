@@ -215,7 +215,10 @@ public class LevelTests
 		wall.position = guard.transform.position + new Vector3(2.5f, 0, 0);
 		Put(player, guard.transform.position + new Vector3(5, 0, 0));
 		Assert.Equal(mobsterControl.BehaviorState.Patrolling, guard.currentState);
-		Put(wall, east);
+		wall.position = east;
+		Put(player, guard.transform.position + new Vector3(7.5f, 0, 0));
+		Assert.Equal(mobsterControl.BehaviorState.Patrolling, guard.currentState);
+		Put(player, guard.transform.position + new Vector3(5, 0, 0));
 		Assert.Equal(mobsterControl.BehaviorState.Pursuing, guard.currentState);
 		Assert.Equal(6, guard.NMA.speed);
 		Assert.True(guard.yell.isPlaying);
