@@ -1,6 +1,7 @@
 // The example host, in the Unity player's place: it starts at MainMenu, runs frames of 0.02 s on typed
 // commands and prints what the screen shows after each.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -32,7 +33,9 @@ public static class Program
 		}
 	}
 
-	static string Where(string tag) => string.Join(" ", Engine.scene.Where(g => g.CompareTag(tag)).Select(g => g.transform.position));
+	static IEnumerable<GameObject> Tagged(string tag) => Engine.scene.Where(g => g.CompareTag(tag));
+
+	static string Where(string tag) => string.Join(" ", Tagged(tag).Select(g => g.transform.position));
 
 	static void Print()
 	{
@@ -43,9 +46,9 @@ public static class Program
 		var display = GameObject.FindGameObjectWithTag("MainCamera").GetComponentInChildren<SpriteRenderer>().sprite;
 		Console.WriteLine($"  player {player.transform.position} bullets {stats.bulletsLeft} hidden {stats.isHidden} display {display?.name}");
 		Console.WriteLine($"  exit {Where("Finish")}\n  keys {Where("key")}\n  hiding spots {Where("hidingSpot")}");
-		Console.WriteLine("  gates " + string.Join(" ", Engine.scene.Where(g => g.CompareTag("gate"))
+		Console.WriteLine("  gates " + string.Join(" ", Tagged("gate")
 			.Select(g => g.transform.position + (g.GetComponent<BoxCollider>().enabled ? " shut" : " open"))));
-		Console.WriteLine("  guards " + string.Join(" ", Engine.scene.Where(g => g.CompareTag("mob"))
+		Console.WriteLine("  guards " + string.Join(" ", Tagged("mob")
 			.Select(g => $"{g.transform.position} {g.GetComponent<mobsterControl>().currentState}")));
 		var song = Engine.scene.Select(g => g.GetComponent<musicControl>()).FirstOrDefault(m => m);
 		Console.WriteLine($"  song {(song && song.audio.isPlaying ? song.audio.clip.name : "none")}");

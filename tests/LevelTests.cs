@@ -207,9 +207,8 @@ public class LevelTests
 	[Fact]
 	public void GuardChasesWhomItSeesButNotThroughAWall()
 	{
-		Game();
+		var player = Game().transform;
 		var guard = FirstGuard();
-		var player = GameObject.FindGameObjectWithTag("Player").transform;
 		var wall = All<wallRandomization>()[2].transform; // the east wall, thin along x
 		var east = wall.position;
 		wall.position = guard.transform.position + new Vector3(2.5f, 0, 0);

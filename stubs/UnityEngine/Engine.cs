@@ -106,7 +106,7 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 center, size = new Vector3(1, 1, 1);
-		internal Vector3 min => transform.position + center - size * 0.5f;
+		internal Vector3 middle => transform.position + center;
 	}
 
 	public class Collision { public GameObject gameObject; }
@@ -120,35 +120,40 @@ namespace UnityEngine
 		static bool Overlap(BoxCollider a, BoxCollider b)
 		{
 			for (int k = 0; k < 3; k++)
-				if (Math.Abs(a.min[k] - b.min[k] + (a.size[k] - b.size[k]) / 2) >= (a.size[k] + b.size[k]) / 2) return false;
+				if (Math.Abs(a.middle[k] - b.middle[k]) >= (a.size[k] + b.size[k]) / 2) return false;
 			return true;
 		}
 
+		static bool Trigger((BoxCollider a, BoxCollider b) p) => p.a.isTrigger || p.b.isTrigger;
+
+		// Sends the message to the behaviours of each box's object, naming the other box.
 		static void Both((BoxCollider a, BoxCollider b) p, string message)
 		{
-			bool hit = message == "OnCollisionEnter";
-			foreach (var m in p.a.gameObject.components.OfType<MonoBehaviour>().ToList())
-				Engine.Send(m, message, hit ? new Collision { gameObject = p.b.gameObject } : p.b);
-			foreach (var m in p.b.gameObject.components.OfType<MonoBehaviour>().ToList())
-				Engine.Send(m, message, hit ? new Collision { gameObject = p.a.gameObject } : p.a);
+			void Tell(BoxCollider to, BoxCollider other)
+			{
+				foreach (var m in to.gameObject.components.OfType<MonoBehaviour>().ToList())
+					Engine.Send(m, message, message == "OnCollisionEnter" ? new Collision { gameObject = other.gameObject } : other);
+			}
+			Tell(p.a, p.b);
+			Tell(p.b, p.a);
 		}
 
 		// Sends enter, stay and exit messages for the enabled boxes that overlap.
 		internal static void Step()
 		{
 			var boxes = Engine.All<BoxCollider>().Where(b => b.enabled).ToList();
+			var live = boxes.ToHashSet();
 			var now = new HashSet<(BoxCollider, BoxCollider)>();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
 					if (Overlap(boxes[i], boxes[j])) now.Add((boxes[i], boxes[j]));
 			foreach (var p in now)
 			{
-				bool trigger = p.Item1.isTrigger || p.Item2.isTrigger;
-				if (!touching.Contains(p)) Both(p, trigger ? "OnTriggerEnter" : "OnCollisionEnter");
-				if (trigger) Both(p, "OnTriggerStay");
+				if (!touching.Contains(p)) Both(p, Trigger(p) ? "OnTriggerEnter" : "OnCollisionEnter");
+				if (Trigger(p)) Both(p, "OnTriggerStay");
 			}
 			foreach (var p in touching)
-				if (!now.Contains(p) && (p.Item1.isTrigger || p.Item2.isTrigger) && boxes.Contains(p.Item1) && boxes.Contains(p.Item2))
+				if (!now.Contains(p) && Trigger(p) && live.Contains(p.Item1) && live.Contains(p.Item2))
 					Both(p, "OnTriggerExit");
 			touching = now;
 		}
@@ -163,7 +168,7 @@ namespace UnityEngine
 				float near = 0, far = float.MaxValue;
 				for (int k = 0; k < 3; k++)
 				{
-					float lo = b.min[k] - origin[k], hi = lo + b.size[k];
+					float lo = b.middle[k] - b.size[k] / 2 - origin[k], hi = lo + b.size[k];
 					if (direction[k] == 0) { if (lo > 0 || hi < 0) far = -1; continue; }
 					float t0 = lo / direction[k], t1 = hi / direction[k];
 					near = Math.Max(near, Math.Min(t0, t1));
