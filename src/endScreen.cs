@@ -96,7 +96,7 @@ public class endScreen : MonoBehaviour {
 				// Past the last page the index equals the count and stays there, so the block
 				// stops and activePanel keeps the final page.
 				if (pageInt == pages.Count) {
-					showSkip = true;
+					showMessage = true;
 				} else {
 					// Each switch time is cumulative, so with switchTime 5 and switchIncr 5 the
 					// pages change at 5, 10 and 15 seconds of total time.

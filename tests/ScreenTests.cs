@@ -68,6 +68,8 @@ public class ScreenTests
 		PlayerPrefs.SetInt("gameEnd", 0);
 		Levels.Run(5.1);
 		Assert.Contains("texture page2", GUI.shown);
+		Levels.Run(10);
+		Assert.Equal(new[] { "texture page3", "label Hold any key to continue" }, GUI.shown);
 		Levels.Run(1.1, "Space");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		PlayerPrefs.SetInt("gameEnd", 1);
