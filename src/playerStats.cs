@@ -26,7 +26,7 @@ public class playerStats : MonoBehaviour {
 	private float moveDir_X;
 	private float moveDir_Z;
 	
-	private RaycastHit hittt;
+	private RaycastHit hit;
 	
 	public bool isHidden;
 	private bool hasKey;
